@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class GameUI : MonoBehaviour {
+
+	public GameObject TalkPanel;
+
+}
