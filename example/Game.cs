@@ -89,7 +89,8 @@ public class Game {
 			if (animator != null && animator.state != null) s.Append (" playing " + animator.state);
 			ParticleSystem particles = o.GetComponent<ParticleSystem> ();
 			if (particles != null) s.Append (" particles " + particles.emitted);
-			if (o.GetComponent<MouseLook> () != null) s.Append (" look " + (o.GetComponent<MouseLook> ().enabled ? "on" : "off"));
+			MouseLook look = o.GetComponent<MouseLook> ();
+			if (look != null) s.Append (" look " + (look.enabled ? "on" : "off"));
 			CharacterMotor motor = o.GetComponent<CharacterMotor> ();
 			if (motor != null) s.Append (" move " + (motor.enabled && motor.canControl ? "on" : "off"));
 			SelectChars character = o.GetComponent<SelectChars> ();
