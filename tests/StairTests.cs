@@ -58,6 +58,9 @@ public class StairTests : Play {
 		Run ("call chatOption true", "frames 45");
 		Assert.False (Active ("TalkPanel"));
 		Assert.Equal ("Thanks! Good luck with your climb.", Subtitle);
+		// Asked for while the greeting still showed, the last words wait their turn and then show in full.
+		Run ("frames 300");
+		Assert.Equal (1f, Alpha ("Subtitle"));
 		Run ("frames 400");
 		Assert.Equal (0f, Alpha ("Subtitle"));
 		Run ("key e", "frames 5");
@@ -143,7 +146,7 @@ public class StairTests : Play {
 	[Fact]
 	public void EndingAfterTalkingBringsTheTalkerToTheTopAndRunsTheKarmaBranch () {
 		Run ("enter Fool", "key e", "frames 1", "call chatOption true", "frames 45", "call chatOption true", "frames 45");
-		Run ("exit Fool", "enter Ending", "frames 400");
+		Run ("exit Fool", "enter Ending", "frames 600");
 		Assert.Equal (new Vector3 (-39.6f, 547.59f, 364.44f), game.Find ("Fool").transform.position);
 		Assert.Equal (new Vector3 (4f, 200f, 150f), game.Find ("Hermit").transform.position);
 		Assert.Equal ("", Subtitle);

@@ -148,7 +148,9 @@ public class Stair : MonoBehaviour {
 								transform.LookAt (world.transform.position);
 								subtitle.text = "When you first arrived I pondered the impact your climb would have,\n" +
 										"on both yourself and others.";
-								StartCoroutine ("Subtitle");
+								if (!subtitleEnum) {
+										StartCoroutine ("Subtitle");
+								}
 						}
 						if (sun.intensity != 8.0f) {
 								sun.intensity += 0.02f;
@@ -312,7 +314,7 @@ public class Stair : MonoBehaviour {
 
 	IEnumerator Delay() {
 		yield return new WaitForSeconds(1);
-		if (!messageReady && subtitleEnum) {
+		if (messageReady && !subtitleEnum) {
 			StartCoroutine ("Subtitle");
 		} else {
 			StartCoroutine ("Delay");
