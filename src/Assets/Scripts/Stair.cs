@@ -129,14 +129,14 @@ public class Stair : MonoBehaviour {
 								colorSet = 1.0f;
 						}
 						subtitle.color = new Vector4 (subtitle.color.r, subtitle.color.g, subtitle.color.b, colorSet);
-						((subtitle.GetComponentInParent<Outline> ()).effectColor) = new Vector4 (((subtitle.GetComponentInParent<Outline> ()).effectColor).r, ((subtitle.GetComponentInParent<Outline> ()).effectColor).g, (subtitle.GetComponentInParent<Outline> ()).effectColor.b, colorSet);
+						subtitle.GetComponentInParent<Outline> ().effectColor = new Vector4 (subtitle.GetComponentInParent<Outline> ().effectColor.r, subtitle.GetComponentInParent<Outline> ().effectColor.g, subtitle.GetComponentInParent<Outline> ().effectColor.b, colorSet);
 				} else if (messageReady) {
 						colorSet -= 0.05f;
 						if (colorSet < 0.0f) {
 								colorSet = 0.0f;
 						}
 						subtitle.color = new Vector4 (subtitle.color.r, subtitle.color.g, subtitle.color.b, colorSet);
-						((subtitle.GetComponentInParent<Outline> ()).effectColor) = new Vector4 (((subtitle.GetComponentInParent<Outline> ()).effectColor).r, ((subtitle.GetComponentInParent<Outline> ()).effectColor).g, (subtitle.GetComponentInParent<Outline> ()).effectColor.b, colorSet);
+						subtitle.GetComponentInParent<Outline> ().effectColor = new Vector4 (subtitle.GetComponentInParent<Outline> ().effectColor.r, subtitle.GetComponentInParent<Outline> ().effectColor.g, subtitle.GetComponentInParent<Outline> ().effectColor.b, colorSet);
 				}
 
 		if (end) {
@@ -574,7 +574,7 @@ public class Stair : MonoBehaviour {
 			for(int i = 0; i < gameUI.TalkPanel.transform.childCount; i++) {
 				if(gameUI.TalkPanel.transform.GetChild(i).transform.name == "LastMessage") {
 					gameUI.TalkPanel.transform.GetChild(i).transform.GetComponent<Text>().text = mess;
-					(gameUI.TalkPanel.transform.GetChild(i).transform.GetComponent<Text>()).color = new Color(0.490f, 0.670f, 0.740f);
+					gameUI.TalkPanel.transform.GetChild(i).transform.GetComponent<Text>().color = new Color(0.490f, 0.670f, 0.740f);
 				}
 				if(gameUI.TalkPanel.transform.GetChild(i).transform.name == "Positive") {
 					gameUI.TalkPanel.transform.GetChild(i).transform.GetComponent<Text>().text = "Hello. Are... you ok? It looks like that would have been painful.";
@@ -588,7 +588,7 @@ public class Stair : MonoBehaviour {
 			for(int i = 0; i < gameUI.TalkPanel.transform.childCount; i++) {
 				if(gameUI.TalkPanel.transform.GetChild(i).transform.name == "LastMessage") {
 					gameUI.TalkPanel.transform.GetChild(i).transform.GetComponent<Text>().text = mess;
-					(gameUI.TalkPanel.transform.GetChild(i).transform.GetComponent<Text>()).color = new Color(0.490f, 0.670f, 0.740f);
+					gameUI.TalkPanel.transform.GetChild(i).transform.GetComponent<Text>().color = new Color(0.490f, 0.670f, 0.740f);
 				}
 				if(gameUI.TalkPanel.transform.GetChild(i).transform.name == "Positive") {
 					gameUI.TalkPanel.transform.GetChild(i).transform.GetComponent<Text>().text = "Well, be careful on the rest of your climb.";
@@ -602,7 +602,7 @@ public class Stair : MonoBehaviour {
 			for(int i = 0; i < gameUI.TalkPanel.transform.childCount; i++) {
 				if(gameUI.TalkPanel.transform.GetChild(i).transform.name == "LastMessage") {
 					gameUI.TalkPanel.transform.GetChild(i).transform.GetComponent<Text>().text = mess;
-					(gameUI.TalkPanel.transform.GetChild(i).transform.GetComponent<Text>()).color = new Color(0.490f, 0.670f, 0.740f);
+					gameUI.TalkPanel.transform.GetChild(i).transform.GetComponent<Text>().color = new Color(0.490f, 0.670f, 0.740f);
 				}
 				if(gameUI.TalkPanel.transform.GetChild(i).transform.name == "Positive") {
 					gameUI.TalkPanel.transform.GetChild(i).transform.GetComponent<Text>().text = "Quite right. You have to admit it was kinda funny though.";
@@ -616,7 +616,7 @@ public class Stair : MonoBehaviour {
 			for(int i = 0; i < gameUI.TalkPanel.transform.childCount; i++) {
 				if(gameUI.TalkPanel.transform.GetChild(i).transform.name == "LastMessage") {
 					gameUI.TalkPanel.transform.GetChild(i).transform.GetComponent<Text>().text = mess;
-					(gameUI.TalkPanel.transform.GetChild(i).transform.GetComponent<Text>()).color = new Color(0.737f, 0.486f, 0.350f);
+					gameUI.TalkPanel.transform.GetChild(i).transform.GetComponent<Text>().color = new Color(0.737f, 0.486f, 0.350f);
 				}
 				if(gameUI.TalkPanel.transform.GetChild(i).transform.name == "Positive") {
 					gameUI.TalkPanel.transform.GetChild(i).transform.GetComponent<Text>().text = "Hello, it's still early days but going ok so far.\n" +
@@ -632,7 +632,7 @@ public class Stair : MonoBehaviour {
 			for(int i = 0; i < gameUI.TalkPanel.transform.childCount; i++) {
 				if(gameUI.TalkPanel.transform.GetChild(i).transform.name == "LastMessage") {
 					gameUI.TalkPanel.transform.GetChild(i).transform.GetComponent<Text>().text = mess;
-					(gameUI.TalkPanel.transform.GetChild(i).transform.GetComponent<Text>()).color = new Color(0.737f, 0.486f, 0.350f);
+					gameUI.TalkPanel.transform.GetChild(i).transform.GetComponent<Text>().color = new Color(0.737f, 0.486f, 0.350f);
 				}
 				if(gameUI.TalkPanel.transform.GetChild(i).transform.name == "Positive") {
 					gameUI.TalkPanel.transform.GetChild(i).transform.GetComponent<Text>().text = "What's changed since you started? Something that would shake your resolve.";
@@ -646,7 +646,7 @@ public class Stair : MonoBehaviour {
 			for(int i = 0; i < gameUI.TalkPanel.transform.childCount; i++) {
 				if(gameUI.TalkPanel.transform.GetChild(i).transform.name == "LastMessage") {
 					gameUI.TalkPanel.transform.GetChild(i).transform.GetComponent<Text>().text = mess;
-					(gameUI.TalkPanel.transform.GetChild(i).transform.GetComponent<Text>()).color = new Color(0.737f, 0.486f, 0.350f);
+					gameUI.TalkPanel.transform.GetChild(i).transform.GetComponent<Text>().color = new Color(0.737f, 0.486f, 0.350f);
 				}
 				if(gameUI.TalkPanel.transform.GetChild(i).transform.name == "Positive") {
 					gameUI.TalkPanel.transform.GetChild(i).transform.GetComponent<Text>().text = "He should learn when to call it a day.";
@@ -660,7 +660,7 @@ public class Stair : MonoBehaviour {
 			for(int i = 0; i < gameUI.TalkPanel.transform.childCount; i++) {
 				if(gameUI.TalkPanel.transform.GetChild(i).transform.name == "LastMessage") {
 					gameUI.TalkPanel.transform.GetChild(i).transform.GetComponent<Text>().text = mess;
-					(gameUI.TalkPanel.transform.GetChild(i).transform.GetComponent<Text>()).color = new Color(0.737f, 0.486f, 0.350f);
+					gameUI.TalkPanel.transform.GetChild(i).transform.GetComponent<Text>().color = new Color(0.737f, 0.486f, 0.350f);
 				}
 				if(gameUI.TalkPanel.transform.GetChild(i).transform.name == "Positive") {
 					gameUI.TalkPanel.transform.GetChild(i).transform.GetComponent<Text>().text = "Oh? Are you struggling too?";
@@ -674,7 +674,7 @@ public class Stair : MonoBehaviour {
 			for(int i = 0; i < gameUI.TalkPanel.transform.childCount; i++) {
 				if(gameUI.TalkPanel.transform.GetChild(i).transform.name == "LastMessage") {
 					gameUI.TalkPanel.transform.GetChild(i).transform.GetComponent<Text>().text = mess;
-					(gameUI.TalkPanel.transform.GetChild(i).transform.GetComponent<Text>()).color = new Color(0.737f, 0.486f, 0.350f);
+					gameUI.TalkPanel.transform.GetChild(i).transform.GetComponent<Text>().color = new Color(0.737f, 0.486f, 0.350f);
 				}
 				if(gameUI.TalkPanel.transform.GetChild(i).transform.name == "Positive") {
 					gameUI.TalkPanel.transform.GetChild(i).transform.GetComponent<Text>().text = "Well... if it's not working, maybe it's better to cut your losses for now. " +
@@ -689,7 +689,7 @@ public class Stair : MonoBehaviour {
 			for(int i = 0; i < gameUI.TalkPanel.transform.childCount; i++) {
 				if(gameUI.TalkPanel.transform.GetChild(i).transform.name == "LastMessage") {
 					gameUI.TalkPanel.transform.GetChild(i).transform.GetComponent<Text>().text = mess;
-					(gameUI.TalkPanel.transform.GetChild(i).transform.GetComponent<Text>()).color = new Color(0.737f, 0.486f, 0.350f);
+					gameUI.TalkPanel.transform.GetChild(i).transform.GetComponent<Text>().color = new Color(0.737f, 0.486f, 0.350f);
 				}
 				if(gameUI.TalkPanel.transform.GetChild(i).transform.name == "Positive") {
 					gameUI.TalkPanel.transform.GetChild(i).transform.GetComponent<Text>().text = "We wouldn't get anywhere with me trying to tread carefully around the issue and " +
